@@ -211,12 +211,11 @@ namespace ImplementaReportesW32
                                 //ArchivoXML
                                 xmlRDL.Load(ArchApl);
                                 nodoModificar = xmlRDL.DocumentElement;
-                                // GetElementsByTagName searches the whole document, while the
-                                // indexer further down only looks at direct children. A Language
-                                // element found only inside a nested element makes the count
-                                // nonzero while the indexer returns null. In that case nothing is
-                                // added or changed.
-                                nodoLanguage = xmlRDL.DocumentElement.GetElementsByTagName("Language");
+                                // Only the root's own Language counts, as the indexer further
+                                // down reads it. A Language nested in another element (in a
+                                // Style, for example) leaves the report without one, so it is
+                                // added.
+                                nodoLanguage = xmlRDL.DocumentElement.SelectNodes("*[name()='Language']");
 
                                 Boolean bModificar = false;
                                 if (nodoLanguage.Count > 0)

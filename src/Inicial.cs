@@ -51,9 +51,7 @@ namespace ImplementaReportesW32
 
             if (strValidaValores == String.Empty)
             {
-                // ActiveForm can be null if the window loses focus before this call, which would
-                // throw.
-                DialogResult dr = MessageBox.Show("¿Confirma la ejecución con los datos suministrados?", (Form.ActiveForm as Form).Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+                DialogResult dr = MessageBox.Show("¿Confirma la ejecución con los datos suministrados?", this.Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                 if (dr == DialogResult.OK)
                 {
                     this.Cursor = Cursors.WaitCursor;

@@ -59,6 +59,33 @@ namespace ImplementaReportesW32.Tests
         }
 
         [Fact]
+        public void Procesar_PideConfirmacionConElTituloDeLaVentana()
+        {
+            Ventanas.EnHiloUI(() =>
+            {
+                using (Inicial frm = new Inicial())
+                {
+                    frm.Show();
+                    Ventanas.Control<TextBox>(frm, "tbURL").Text = "http://localhost/ReportServer/ReportService2010.asmx";
+                    Ventanas.Control<TextBox>(frm, "tbServidor").Text = "SRV01";
+                    Ventanas.Control<TextBox>(frm, "tbBDatos").Text = "Ventas";
+                    Ventanas.Control<TextBox>(frm, "tbCarpeta").Text = Path.GetTempPath();
+                    String strTitulo = null;
+
+                    Ventanas.AlAbrirDialogo(frm, caja =>
+                    {
+                        strTitulo = caja.Text;
+                        Ventanas.Pulsar(caja, "Cancel");
+                    });
+                    Ventanas.Control<Button>(frm, "btnProcesar").PerformClick();
+
+                    Assert.Equal(frm.Text, strTitulo);
+                    Assert.True(Ventanas.Control<Button>(frm, "btnSalir").Enabled);
+                }
+            });
+        }
+
+        [Fact]
         public void Salir_CierraLaVentana()
         {
             Inicial frm = null;

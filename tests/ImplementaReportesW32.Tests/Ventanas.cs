@@ -58,6 +58,14 @@ namespace ImplementaReportesW32.Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// The text of a message box. Mono draws it on the box, which keeps it in a field.
+        /// </summary>
+        internal static String Mensaje(Form caja)
+        {
+            return (String)caja.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(caja);
+        }
+
         internal static T Control<T>(Form frm, String strNombre) where T : Control
         {
             return (T)frm.Controls.Find(strNombre, true).Single();
