@@ -64,13 +64,15 @@ namespace ImplementaReportesW32.Tests
                     frm.Text = "Implementación de Reportes";
                     frm.Show();
 
+                    String strTitulo = null;
                     Ventanas.AlAbrirDialogo(frm, caja =>
                     {
-                        Assert.Equal(frm.Text, caja.Text);
+                        strTitulo = caja.Text;
                         strMensaje = Ventanas.Mensaje(caja);
                         caja.Close();
                     });
                     new Implementa().Procesar(tbProgreso, pgbGeneral, strUrl, "SRV01", "Ventas", strArbol);
+                    Assert.Equal(frm.Text, strTitulo);
                     strLog = tbProgreso.Text;
                     iProgreso = pgbGeneral.Value;
                 }
