@@ -115,11 +115,11 @@ namespace ReportServer
                     return Nodo("Type", catalogo.TryGetValue(Valor(llamada, "ItemPath"), out elemento) ? elemento.Tipo : "Unknown");
 
                 case "CreateFolder":
-                    return Crear("Folder", Valor(llamada, "Folder"), Valor(llamada, "Parent"), false, new Elemento { Tipo = "Folder" });
+                    return Crear(Valor(llamada, "Folder"), Valor(llamada, "Parent"), false, new Elemento { Tipo = "Folder" });
 
                 case "CreateDataSource":
                     XmlElement definicion = llamada["Definition", NsRS];
-                    return Crear("DataSource", Valor(llamada, "DataSource"), Valor(llamada, "Parent"), Boolean.Parse(Valor(llamada, "Overwrite")), new Elemento
+                    return Crear(Valor(llamada, "DataSource"), Valor(llamada, "Parent"), Boolean.Parse(Valor(llamada, "Overwrite")), new Elemento
                     {
                         Tipo = "DataSource",
                         Extension = Valor(definicion, "Extension"),
@@ -141,7 +141,7 @@ namespace ReportServer
                     {
                         throw new FallaRS("rsInvalidReportDefinition", "The definition of this report is not valid: its root element is not Report.");
                     }
-                    return Crear(Valor(llamada, "ItemType"), Valor(llamada, "Name"), Valor(llamada, "Parent"), Boolean.Parse(Valor(llamada, "Overwrite")), new Elemento { Tipo = Valor(llamada, "ItemType"), Definicion = xmlReporte });
+                    return Crear(Valor(llamada, "Name"), Valor(llamada, "Parent"), Boolean.Parse(Valor(llamada, "Overwrite")), new Elemento { Tipo = Valor(llamada, "ItemType"), Definicion = xmlReporte });
 
                 case "SetItemDataSources":
                     return AsignarOrigenes(Valor(llamada, "ItemPath"), llamada["DataSources", NsRS]);
@@ -155,7 +155,7 @@ namespace ReportServer
         /// Stores a new item under a folder. An item already at that path is replaced only when
         /// bSobrescribir is set and it is of the same type.
         /// </summary>
-        private String Crear(String strTipo, String strNombre, String strPadre, Boolean bSobrescribir, Elemento nuevo)
+        private String Crear(String strNombre, String strPadre, Boolean bSobrescribir, Elemento nuevo)
         {
             Elemento padre;
             if (!catalogo.TryGetValue(strPadre, out padre) || padre.Tipo != "Folder")
@@ -166,13 +166,13 @@ namespace ReportServer
             String strRuta = (strPadre == "/" ? "" : strPadre) + "/" + strNombre;
             Elemento existente;
             Boolean bExiste = catalogo.TryGetValue(strRuta, out existente);
-            if (bExiste && (!bSobrescribir || existente.Tipo != strTipo))
+            if (bExiste && (!bSobrescribir || existente.Tipo != nuevo.Tipo))
             {
                 throw new FallaRS("rsItemAlreadyExists", "The item '" + strRuta + "' already exists.");
             }
 
             catalogo[strRuta] = nuevo;
-            Console.WriteLine("{0} {1} {2}{3}", bExiste ? "Reemplazado" : "Creado", strTipo, strRuta,
+            Console.WriteLine("{0} {1} {2}{3}", bExiste ? "Reemplazado" : "Creado", nuevo.Tipo, strRuta,
                 nuevo.ConnectString == null ? "" : String.Format(" ({0}; {1}; {2})", nuevo.Extension, nuevo.ConnectString, nuevo.CredentialRetrieval));
             return "<ItemInfo>" + Nodo("Name", strNombre) + Nodo("Path", strRuta) + "</ItemInfo>";
         }

@@ -68,7 +68,7 @@ namespace ImplementaReportesW32.Tests
                     Ventanas.AlAbrirDialogo(frm, caja =>
                     {
                         strTitulo = caja.Text;
-                        strMensaje = Ventanas.Mensaje(caja);
+                        strMensaje = Ventanas.Campo<String>(caja, "msgbox_text");
                         caja.Close();
                     });
                     new Implementa().Procesar(tbProgreso, pgbGeneral, strUrl, "SRV01", "Ventas", strArbol);

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -23,7 +22,7 @@ namespace ImplementaReportesW32.Tests
                     Assert.Equal("Implementación de Reportes", frm.Text);
                     Icon icono = (Icon)new ComponentResourceManager(typeof(Inicial)).GetObject("$this.Icon");
                     Assert.Equal(icono.Size, frm.Icon.Size);
-                    ToolTip toolTip = (ToolTip)typeof(Inicial).GetField("toolTip1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
+                    ToolTip toolTip = Ventanas.Campo<ToolTip>(frm, "toolTip1");
                     foreach (String strAyuda in new[] { "pbURL", "pbServidor", "pbBaseDatos", "pbCarpetaRep" })
                     {
                         PictureBox pb = Ventanas.Control<PictureBox>(frm, strAyuda);
@@ -43,7 +42,7 @@ namespace ImplementaReportesW32.Tests
                 using (Inicial frm = new Inicial())
                 {
                     frm.Show();
-                    FolderBrowserDialog fbd = (FolderBrowserDialog)typeof(Inicial).GetField("folderBrowserDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
+                    FolderBrowserDialog fbd = Ventanas.Campo<FolderBrowserDialog>(frm, "folderBrowserDialog1");
                     fbd.SelectedPath = strCarpeta;
                     TextBox tbCarpeta = Ventanas.Control<TextBox>(frm, "tbCarpeta");
 

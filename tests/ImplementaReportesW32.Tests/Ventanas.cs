@@ -59,11 +59,12 @@ namespace ImplementaReportesW32.Tests
         }
 
         /// <summary>
-        /// The text of a message box. Mono draws it on the box, which keeps it in a field.
+        /// A private field: a component of the form, or the text of a message box, which Mono
+        /// draws on the box and keeps in a field.
         /// </summary>
-        internal static String Mensaje(Form caja)
+        internal static T Campo<T>(Object objeto, String strCampo)
         {
-            return (String)caja.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(caja);
+            return (T)objeto.GetType().GetField(strCampo, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(objeto);
         }
 
         internal static T Control<T>(Form frm, String strNombre) where T : Control
