@@ -26,9 +26,12 @@ namespace ImplementaReportesW32
         {
             Int32 iError = 0;
             String strAviso = String.Empty;
-            // Read once here, at the start, and used as the caption of every message box the run
-            // shows.
-            String strTitulo  = tbProgeso.Parent.Text;
+            // The log as written so far. Each line is appended here and the whole text handed to
+            // ActualizaTB, so the worker never reads the text box.
+            String strDetalle = String.Empty;
+            // Read once here, at the start, on the form's thread, and used as the caption of every
+            // message box the run shows.
+            String strTitulo  = (String)tbProgeso.Parent.Invoke(new Func<String>(() => tbProgeso.Parent.Text));
             Byte[] definition = null;
             Warning[] warnings = null;
 
@@ -42,7 +45,7 @@ namespace ImplementaReportesW32
                 Uri uUrlServicio = new Uri(strUrlServRS);
                 // The Uri constructor above throws UriFormatException on a malformed address. That
                 // is caught by the outer handler before any server call is made.
-                ActualizaTB(tbProgeso, String.Format("Implementando desde {0}...{1}", strDirArch, Environment.NewLine));
+                ActualizaTB(tbProgeso, strDetalle = String.Format("Implementando desde {0}...{1}", strDirArch, Environment.NewLine));
 
                 ReportingService2010 rsServ = new ReportingService2010();
                 rsServ.Url = uUrlServicio.AbsoluteUri;
@@ -65,7 +68,7 @@ namespace ImplementaReportesW32
                 {
                     // The database name doubles as the root folder name, for example "/Ventas".
                     rsServ.CreateFolder(strNomBDat, "/", null);
-                    ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("Creada la carpeta {0}{1}", strRSFolder, Environment.NewLine));
+                    ActualizaTB(tbProgeso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSFolder, Environment.NewLine));
                 }
 
                 //Si no existe la carpeta OrigenesDatos, crearla
@@ -73,7 +76,7 @@ namespace ImplementaReportesW32
                 if (strTipoElemento == "Unknown" || strTipoElemento != "Folder")
                 {
                     rsServ.CreateFolder(strCarpetaOrigenDatos, strRSFolder, null);
-                    ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("Creada la carpeta {0}{1}", strRSSubFolder, Environment.NewLine));
+                    ActualizaTB(tbProgeso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSSubFolder, Environment.NewLine));
                 }
 
                 //Crear el objeto de origen de datos
@@ -144,17 +147,17 @@ namespace ImplementaReportesW32
                         if (strTipoElemento == "Unknown" || strTipoElemento != "Folder")
                         {
                             rsServ.CreateFolder(strNomFolderTema, strRSFolder, null);
-                            ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("Creada la carpeta {0}{1}", strRSTema, Environment.NewLine));
+                            ActualizaTB(tbProgeso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSTema, Environment.NewLine));
                         }
                     }
                     catch (System.Web.Services.Protocols.SoapException errMsg)
                     {
-                        ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                        ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
                         iError++;
                     }
                     catch (Exception errMsg)
                     {
-                        ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Message, Environment.NewLine));
+                        ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Message, Environment.NewLine));
                         iError++;
                     }
 
@@ -176,17 +179,17 @@ namespace ImplementaReportesW32
                             if (strTipoElemento == "Unknown" || strTipoElemento != "Folder")
                             {
                                 rsServ.CreateFolder(strNomFolderApl, strRSTema, null);
-                                ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("Creada la carpeta {0}{1}", strRSApl, Environment.NewLine));
+                                ActualizaTB(tbProgeso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSApl, Environment.NewLine));
                             }
                         }
                         catch (System.Web.Services.Protocols.SoapException errMsg)
                         {
-                            ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                            ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
                             iError++;
                         }
                         catch (Exception errMsg)
                         {
-                            ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Message, Environment.NewLine));
+                            ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Message, Environment.NewLine));
                             iError++;
                         }
 
@@ -245,7 +248,7 @@ namespace ImplementaReportesW32
                                     // Overwrites the local .rdl, so the source files keep the
                                     // change after the run.
                                     xmlRDL.Save(ArchApl);
-                                    ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("Modificado el reporte {0}{1}", xmlRDL.BaseURI, Environment.NewLine));
+                                    ActualizaTB(tbProgeso, strDetalle += String.Format("Modificado el reporte {0}{1}", xmlRDL.BaseURI, Environment.NewLine));
                                 }
 
                                 //Abrir y leer archivo
@@ -277,21 +280,21 @@ namespace ImplementaReportesW32
                                 //Asigna la fuente de datos al reporte
                                 rsServ.SetItemDataSources(strPathReporte, ds);
 
-                                ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("Creado el reporte {0}{1}", catalogItem.Name, Environment.NewLine));
+                                ActualizaTB(tbProgeso, strDetalle += String.Format("Creado el reporte {0}{1}", catalogItem.Name, Environment.NewLine));
                             }
                             catch (System.Web.Services.Protocols.SoapException errMsg)
                             {
-                                ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                                ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
                                 iError++;
                             }
                             catch (System.Xml.XmlException errMsg)
                             {
-                                ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Message, Environment.NewLine));
+                                ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Message, Environment.NewLine));
                                 iError++;
                             }
                             catch (Exception errMsg)
                             {
-                                ActualizaTB(tbProgeso, tbProgeso.Text + String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Message, Environment.NewLine));
+                                ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Message, Environment.NewLine));
                                 iError++;
                             }
                         }
@@ -306,7 +309,7 @@ namespace ImplementaReportesW32
                 {
                     // The same log line is written in both branches. Only the dialog wording and
                     // icon differ by whether any error was counted.
-                    ActualizaTB(tbProgeso, tbProgeso.Text + "Proceso Finalizado." + Environment.NewLine);
+                    ActualizaTB(tbProgeso, strDetalle += "Proceso Finalizado." + Environment.NewLine);
                     strAviso = "Proceso Finalizado." + Environment.NewLine 
                               + "Se presentó al menos un error en la implementación de reportes." + Environment.NewLine 
                               + "Revise el detalle del progreso para mas información.";
@@ -314,7 +317,7 @@ namespace ImplementaReportesW32
                 }
                 else
                 {
-                    ActualizaTB(tbProgeso, tbProgeso.Text + "Proceso Finalizado." + Environment.NewLine);
+                    ActualizaTB(tbProgeso, strDetalle += "Proceso Finalizado." + Environment.NewLine);
                     strAviso = "Proceso finalizado con éxito." + Environment.NewLine 
                                + "Revise el detalle del progreso para mas información.";
                     MessageBox.Show(strAviso, strTitulo, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -362,8 +365,8 @@ namespace ImplementaReportesW32
         }
 
         /// <summary>
-        /// Replaces the whole text. Callers append by passing the current Text plus the new line,
-        /// reading Text from the worker thread.
+        /// Replaces the whole text. Callers append by passing the log kept so far plus the new
+        /// line.
         /// </summary>
         private void ActualizaTB(TextBox tbProgeso, String strTexto)
         {

@@ -45,8 +45,8 @@ namespace ImplementaReportesW32
         {
             Implementa clsImplementa = new Implementa();
 
-            // The same trimmed values are read again in DoWork, so edits made between this check
-            // and the run start are what gets processed.
+            // The same trimmed values are read again below and handed to DoWork, which runs on a
+            // worker thread and reads no control.
             String strValidaValores = clsImplementa.ValidaValores(tbURL.Text.Trim(), tbServidor.Text.Trim(), tbBDatos.Text.Trim(), tbCarpeta.Text.Trim());
 
             if (strValidaValores == String.Empty)
@@ -60,7 +60,7 @@ namespace ImplementaReportesW32
                     // RunWorkerCompleted.
                     btnProcesar.Enabled = false;
                     btnSalir.Enabled = false;
-                    backgroundWorker1.RunWorkerAsync();                  
+                    backgroundWorker1.RunWorkerAsync(new String[] { tbURL.Text.Trim(), tbServidor.Text.Trim(), tbBDatos.Text.Trim(), tbCarpeta.Text.Trim() });
                 }
             }
             else
@@ -85,9 +85,10 @@ namespace ImplementaReportesW32
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
             Implementa clsImplementa = new Implementa();
-            // Runs on a worker thread. Reading the text boxes' Text here works in practice, but
-            // the control updates inside Procesar must be marshalled.
-            clsImplementa.Procesar(tbProgreso, pgbGeneral, tbURL.Text.Trim(), tbServidor.Text.Trim(), tbBDatos.Text.Trim(), tbCarpeta.Text.Trim());
+            // Runs on a worker thread, so the values come from btnProcesar_Click and the control
+            // updates inside Procesar are marshalled.
+            String[] valores = (String[])e.Argument;
+            clsImplementa.Procesar(tbProgreso, pgbGeneral, valores[0], valores[1], valores[2], valores[3]);
         }
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

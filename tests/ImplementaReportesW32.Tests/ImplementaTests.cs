@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using ImplementaReportesW32.ServicioSoapRS;
@@ -48,7 +49,24 @@ namespace ImplementaReportesW32.Tests
         }
 
         /// <summary>
-        /// Calls Procesar with a log and a bar on a form, and closes the box that ends the run.
+        /// A log that, as a control may, fails when it is read off the thread that created it.
+        /// </summary>
+        private class TextBoxDelHiloUI : TextBox
+        {
+            public override String Text
+            {
+                get
+                {
+                    Assert.False(InvokeRequired, "El detalle se leyó desde el hilo del proceso.");
+                    return base.Text;
+                }
+                set { base.Text = value; }
+            }
+        }
+
+        /// <summary>
+        /// Calls Procesar on a worker thread, as the form does, with a log and a bar on a form, and
+        /// closes the box that ends the run.
         /// </summary>
         private void Procesar(String strUrl)
         {
@@ -56,7 +74,7 @@ namespace ImplementaReportesW32.Tests
             {
                 using (Form frm = new Form())
                 {
-                    TextBox tbProgreso = new TextBox();
+                    TextBox tbProgreso = new TextBoxDelHiloUI();
                     tbProgreso.Multiline = true;
                     ProgressBar pgbGeneral = new ProgressBar();
                     frm.Controls.Add(tbProgreso);
@@ -71,7 +89,12 @@ namespace ImplementaReportesW32.Tests
                         strMensaje = Ventanas.Campo<String>(caja, "msgbox_text");
                         caja.Close();
                     });
-                    new Implementa().Procesar(tbProgreso, pgbGeneral, strUrl, "SRV01", "Ventas", strArbol);
+                    Thread hilo = new Thread(() => new Implementa().Procesar(tbProgreso, pgbGeneral, strUrl, "SRV01", "Ventas", strArbol));
+                    hilo.Start();
+                    while (!hilo.Join(10))
+                    {
+                        Application.DoEvents();
+                    }
                     Assert.Equal(frm.Text, strTitulo);
                     strLog = tbProgreso.Text;
                     iProgreso = pgbGeneral.Value;
