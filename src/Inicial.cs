@@ -45,9 +45,10 @@ namespace ImplementaReportesW32
         {
             Implementa clsImplementa = new Implementa();
 
-            // The same trimmed values are read again below and handed to DoWork, which runs on a
+            // The trimmed values are read once here, checked, and handed to DoWork, which runs on a
             // worker thread and reads no control.
-            String strValidaValores = clsImplementa.ValidaValores(tbURL.Text.Trim(), tbServidor.Text.Trim(), tbBDatos.Text.Trim(), tbCarpeta.Text.Trim());
+            String[] valores = new String[] { tbURL.Text.Trim(), tbServidor.Text.Trim(), tbBDatos.Text.Trim(), tbCarpeta.Text.Trim() };
+            String strValidaValores = clsImplementa.ValidaValores(valores[0], valores[1], valores[2], valores[3]);
 
             if (strValidaValores == String.Empty)
             {
@@ -60,7 +61,7 @@ namespace ImplementaReportesW32
                     // RunWorkerCompleted.
                     btnProcesar.Enabled = false;
                     btnSalir.Enabled = false;
-                    backgroundWorker1.RunWorkerAsync(new String[] { tbURL.Text.Trim(), tbServidor.Text.Trim(), tbBDatos.Text.Trim(), tbCarpeta.Text.Trim() });
+                    backgroundWorker1.RunWorkerAsync(valores);
                 }
             }
             else
