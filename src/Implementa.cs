@@ -22,7 +22,7 @@ namespace ImplementaReportesW32
         /// ActualizaPB. A failure before the topic loop aborts the run with one message box. A
         /// failure on one folder or report is logged and counted, and the run goes on.
         /// </summary>
-        public void Procesar(TextBox tbProgeso, ProgressBar pgbGeneral, String strUrlServRS, String strServSql, String strNomBDat, String strDirArch)
+        public void Procesar(TextBox tbProgreso, ProgressBar pgbGeneral, String strUrlServRS, String strServSql, String strNomBDat, String strDirArch)
         {
             Int32 iError = 0;
             String strAviso = String.Empty;
@@ -31,12 +31,12 @@ namespace ImplementaReportesW32
             String strDetalle = String.Empty;
             // Read once here, at the start, on the form's thread, and used as the caption of every
             // message box the run shows.
-            String strTitulo  = (String)tbProgeso.Parent.Invoke(new Func<String>(() => tbProgeso.Parent.Text));
+            String strTitulo  = (String)tbProgreso.Parent.Invoke(new Func<String>(() => tbProgreso.Parent.Text));
             Byte[] definition = null;
             Warning[] warnings = null;
 
             // Clears the log and resets the bar so a second run starts from an empty display.
-            ActualizaTB(tbProgeso, String.Empty);
+            ActualizaTB(tbProgreso, String.Empty);
             ActualizaPB(pgbGeneral, 0, false);
 
             try
@@ -45,7 +45,7 @@ namespace ImplementaReportesW32
                 Uri uUrlServicio = new Uri(strUrlServRS);
                 // The Uri constructor above throws UriFormatException on a malformed address. That
                 // is caught by the outer handler before any server call is made.
-                ActualizaTB(tbProgeso, strDetalle = String.Format("Implementando desde {0}...{1}", strDirArch, Environment.NewLine));
+                ActualizaTB(tbProgreso, strDetalle = String.Format("Implementando desde {0}...{1}", strDirArch, Environment.NewLine));
 
                 ReportingService2010 rsServ = new ReportingService2010();
                 rsServ.Url = uUrlServicio.AbsoluteUri;
@@ -68,7 +68,7 @@ namespace ImplementaReportesW32
                 {
                     // The database name doubles as the root folder name, for example "/Ventas".
                     rsServ.CreateFolder(strNomBDat, "/", null);
-                    ActualizaTB(tbProgeso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSFolder, Environment.NewLine));
+                    ActualizaTB(tbProgreso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSFolder, Environment.NewLine));
                 }
 
                 //Si no existe la carpeta OrigenesDatos, crearla
@@ -76,7 +76,7 @@ namespace ImplementaReportesW32
                 if (strTipoElemento == "Unknown" || strTipoElemento != "Folder")
                 {
                     rsServ.CreateFolder(strCarpetaOrigenDatos, strRSFolder, null);
-                    ActualizaTB(tbProgeso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSSubFolder, Environment.NewLine));
+                    ActualizaTB(tbProgreso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSSubFolder, Environment.NewLine));
                 }
 
                 //Crear el objeto de origen de datos
@@ -147,17 +147,17 @@ namespace ImplementaReportesW32
                         if (strTipoElemento == "Unknown" || strTipoElemento != "Folder")
                         {
                             rsServ.CreateFolder(strNomFolderTema, strRSFolder, null);
-                            ActualizaTB(tbProgeso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSTema, Environment.NewLine));
+                            ActualizaTB(tbProgreso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSTema, Environment.NewLine));
                         }
                     }
                     catch (System.Web.Services.Protocols.SoapException errMsg)
                     {
-                        ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                        ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
                         iError++;
                     }
                     catch (Exception errMsg)
                     {
-                        ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Message, Environment.NewLine));
+                        ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Message, Environment.NewLine));
                         iError++;
                     }
 
@@ -179,17 +179,17 @@ namespace ImplementaReportesW32
                             if (strTipoElemento == "Unknown" || strTipoElemento != "Folder")
                             {
                                 rsServ.CreateFolder(strNomFolderApl, strRSTema, null);
-                                ActualizaTB(tbProgeso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSApl, Environment.NewLine));
+                                ActualizaTB(tbProgreso, strDetalle += String.Format("Creada la carpeta {0}{1}", strRSApl, Environment.NewLine));
                             }
                         }
                         catch (System.Web.Services.Protocols.SoapException errMsg)
                         {
-                            ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                            ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
                             iError++;
                         }
                         catch (Exception errMsg)
                         {
-                            ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Message, Environment.NewLine));
+                            ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Message, Environment.NewLine));
                             iError++;
                         }
 
@@ -248,7 +248,7 @@ namespace ImplementaReportesW32
                                     // Overwrites the local .rdl, so the source files keep the
                                     // change after the run.
                                     xmlRDL.Save(ArchApl);
-                                    ActualizaTB(tbProgeso, strDetalle += String.Format("Modificado el reporte {0}{1}", xmlRDL.BaseURI, Environment.NewLine));
+                                    ActualizaTB(tbProgreso, strDetalle += String.Format("Modificado el reporte {0}{1}", xmlRDL.BaseURI, Environment.NewLine));
                                 }
 
                                 //Abrir y leer archivo
@@ -280,21 +280,21 @@ namespace ImplementaReportesW32
                                 //Asigna la fuente de datos al reporte
                                 rsServ.SetItemDataSources(strPathReporte, ds);
 
-                                ActualizaTB(tbProgeso, strDetalle += String.Format("Creado el reporte {0}{1}", catalogItem.Name, Environment.NewLine));
+                                ActualizaTB(tbProgreso, strDetalle += String.Format("Creado el reporte {0}{1}", catalogItem.Name, Environment.NewLine));
                             }
                             catch (System.Web.Services.Protocols.SoapException errMsg)
                             {
-                                ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                                ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
                                 iError++;
                             }
                             catch (System.Xml.XmlException errMsg)
                             {
-                                ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Message, Environment.NewLine));
+                                ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Message, Environment.NewLine));
                                 iError++;
                             }
                             catch (Exception errMsg)
                             {
-                                ActualizaTB(tbProgeso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Message, Environment.NewLine));
+                                ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Message, Environment.NewLine));
                                 iError++;
                             }
                         }
@@ -309,7 +309,7 @@ namespace ImplementaReportesW32
                 {
                     // The same log line is written in both branches. Only the dialog wording and
                     // icon differ by whether any error was counted.
-                    ActualizaTB(tbProgeso, strDetalle += "Proceso Finalizado." + Environment.NewLine);
+                    ActualizaTB(tbProgreso, strDetalle += "Proceso Finalizado." + Environment.NewLine);
                     strAviso = "Proceso Finalizado." + Environment.NewLine 
                               + "Se presentó al menos un error en la implementación de reportes." + Environment.NewLine 
                               + "Revise el detalle del progreso para mas información.";
@@ -317,7 +317,7 @@ namespace ImplementaReportesW32
                 }
                 else
                 {
-                    ActualizaTB(tbProgeso, strDetalle += "Proceso Finalizado." + Environment.NewLine);
+                    ActualizaTB(tbProgreso, strDetalle += "Proceso Finalizado." + Environment.NewLine);
                     strAviso = "Proceso finalizado con éxito." + Environment.NewLine 
                                + "Revise el detalle del progreso para mas información.";
                     MessageBox.Show(strAviso, strTitulo, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -368,18 +368,18 @@ namespace ImplementaReportesW32
         /// Replaces the whole text. Callers append by passing the log kept so far plus the new
         /// line.
         /// </summary>
-        private void ActualizaTB(TextBox tbProgeso, String strTexto)
+        private void ActualizaTB(TextBox tbProgreso, String strTexto)
         {
-            if (tbProgeso.InvokeRequired)
+            if (tbProgreso.InvokeRequired)
             {
                 //Es una llamada de un hilo diferente al hilo que originó el cuadro de texto, crear un delegado
                 SetTextCallback d = new SetTextCallback(ActualizaTB);
-                tbProgeso.Parent.Invoke(d, new object[] { tbProgeso, strTexto });
+                tbProgreso.Parent.Invoke(d, new object[] { tbProgreso, strTexto });
             }
             else
             {
                 //Es el mismo hilo que creó el cuadro de texto. 
-                tbProgeso.Text = strTexto;
+                tbProgreso.Text = strTexto;
             }
         }
 
