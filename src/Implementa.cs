@@ -51,7 +51,7 @@ namespace ImplementaReportesW32
                 rsServ.Url = uUrlServicio.AbsoluteUri;
                 // Connects to the server as the Windows user running the tool.
                 rsServ.Credentials = System.Net.CredentialCache.DefaultCredentials;
-                CatalogItem catalogItem = new CatalogItem();
+                CatalogItem catalogItem;
 
                 String strCarpetaOrigenDatos = "OrigenesDatos";
                 String strOrigenDatos = "Talrozo";
@@ -113,13 +113,12 @@ namespace ImplementaReportesW32
                 // inside each report.
                 DataSource[] ds = new DataSource[1];
                 ds[0] = new DataSource();
-                ds[0].Item = new DataSourceReference();
                 ds[0].Item = refDataSource;
                 ds[0].Name = strOrigenDatos;
  
 
                 //Leer todos los directorios TEMA y si no existen crearlos en el Reporting Services
-                IEnumerable<String> dirTemas = Directory.EnumerateDirectories(strDirArch).Select(dirTema => dirTema);
+                IEnumerable<String> dirTemas = Directory.EnumerateDirectories(strDirArch);
                 Int32 iContFolders = 0;
                 Int32 iCantidadFolders = 0;
                 // Count() walks the directory list once here, and the foreach walks it again. Only
@@ -135,7 +134,7 @@ namespace ImplementaReportesW32
                 {
                     DirectoryInfo di = new DirectoryInfo(dirTema);
                     String strRSTema = String.Format("{0}/{1}", strRSFolder, di.Name);
-                    String strNomFolderTema = String.Format("{0}", di.Name);
+                    String strNomFolderTema = di.Name;
 
                     //Si no existe la carpeta tema, crearla
                     strTipoElemento = rsServ.GetItemType(strRSTema);
@@ -152,7 +151,7 @@ namespace ImplementaReportesW32
                     }
                     catch (System.Web.Services.Protocols.SoapException errMsg)
                     {
-                        ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                        ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSTema, errMsg.Detail.InnerXml, Environment.NewLine));
                         iError++;
                     }
                     catch (Exception errMsg)
@@ -162,14 +161,14 @@ namespace ImplementaReportesW32
                     }
 
                     //Leer todos los subdirectorios, crear las subcarpetas en el Reporting Services y buscar los reportes .RDL
-                    IEnumerable<String> dirApls = Directory.EnumerateDirectories(dirTema).Select(dirApl => dirApl);
+                    IEnumerable<String> dirApls = Directory.EnumerateDirectories(dirTema);
                     foreach (String dirApl in dirApls)
                     {
                         DirectoryInfo diApl = new DirectoryInfo(dirApl);
                         // Application folder names are upper-cased on the server, but topic folder
                         // names keep their local case.
                         String strRSApl = String.Format("{0}/{1}/{2}", strRSFolder, strNomFolderTema, diApl.Name.ToUpper());
-                        String strNomFolderApl = String.Format("{0}", diApl.Name.ToUpper());
+                        String strNomFolderApl = diApl.Name.ToUpper();
 
                         //Si no existe la carpeta de la aplicación, crearla
                         strTipoElemento = rsServ.GetItemType(strRSApl);
@@ -184,7 +183,7 @@ namespace ImplementaReportesW32
                         }
                         catch (System.Web.Services.Protocols.SoapException errMsg)
                         {
-                            ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                            ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR creando carpeta {0}: {1}{2}", strRSApl, errMsg.Detail.InnerXml, Environment.NewLine));
                             iError++;
                         }
                         catch (Exception errMsg)
@@ -194,7 +193,7 @@ namespace ImplementaReportesW32
                         }
 
                         //Publicar todos los reportes
-                        IEnumerable<String> ArchsApl = Directory.EnumerateFiles(dirApl, "*.rdl").Select(ArchApl => ArchApl);
+                        IEnumerable<String> ArchsApl = Directory.EnumerateFiles(dirApl, "*.rdl");
                         foreach (String ArchApl in ArchsApl)
                         {
                             XmlDocument xmlRDL = new XmlDocument();
@@ -237,7 +236,7 @@ namespace ImplementaReportesW32
                                     // The new element is created in the root's namespace. Without
                                     // that, the server would not see it as the report's Language
                                     // element.
-                                    XmlElement newLanguage = xmlRDL.CreateElement("Language", nodoModificar.NamespaceURI.ToString());
+                                    XmlElement newLanguage = xmlRDL.CreateElement("Language", nodoModificar.NamespaceURI);
                                     newLanguage.InnerText = "=User!Language";
                                     nodoModificar.AppendChild(newLanguage);
                                     bModificar = true;
@@ -275,7 +274,7 @@ namespace ImplementaReportesW32
                                 objPropiedad.Value = "";
                                 catalogoPropiedades[0] = objPropiedad;
 
-                                String strPathReporte = String.Format("{0}", catalogItem.Path);
+                                String strPathReporte = catalogItem.Path;
 
                                 //Asigna la fuente de datos al reporte
                                 rsServ.SetItemDataSources(strPathReporte, ds);
@@ -284,7 +283,7 @@ namespace ImplementaReportesW32
                             }
                             catch (System.Web.Services.Protocols.SoapException errMsg)
                             {
-                                ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Detail.InnerXml.ToString(), Environment.NewLine));
+                                ActualizaTB(tbProgreso, strDetalle += String.Format("*ERROR Implementando reporte {0}: {1}{2}", strNombreRep, errMsg.Detail.InnerXml, Environment.NewLine));
                                 iError++;
                             }
                             catch (System.Xml.XmlException errMsg)
@@ -327,7 +326,7 @@ namespace ImplementaReportesW32
             {
                 // Detail.InnerXml carries the server's own error detail, which is more specific
                 // than Message for SOAP faults.
-                strAviso = String.Format("*ERROR implementando reportes: {0}{1}", errMsg.Detail.InnerXml.ToString(), Environment.NewLine);
+                strAviso = String.Format("*ERROR implementando reportes: {0}{1}", errMsg.Detail.InnerXml, Environment.NewLine);
                 MessageBox.Show(strAviso, strTitulo, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception errMsg)
